@@ -47,6 +47,8 @@ while ((line = Console.ReadLine()) != null)
         case "wait":
             frames = (int)Math.Round(float.Parse(w[1]) / 0.05f);
             break;
+        default:
+            continue;
     }
     for (int i = 0; i < frames; i++)
     {

@@ -48,7 +48,6 @@ public class GameTests
     public void ButtonGrowsThenLoadsItsSceneAfterTheWait(string level, string name, string scene, bool ad)
     {
         GameObject button = Button(level, name);
-        Input.mousePosition = default;
         Input.mouseButtonDown = 0;
         PlayerLoop.PlayFrame(0.1f);
         Assert.NotNull(GameObject.Find("hud"));
