@@ -27,6 +27,7 @@ while ((line = Console.ReadLine()) != null)
 {
     string[] w = line.Split(' ');
     int frames = 1;
+    Vector3 Point() => new Vector3(float.Parse(w[1]), float.Parse(w[2]), 0);
     switch (w[0])
     {
         case "pref":
@@ -34,11 +35,11 @@ while ((line = Console.ReadLine()) != null)
             frames = 0;
             break;
         case "click":
-            Input.mousePosition = new Vector3(float.Parse(w[1]), float.Parse(w[2]), 0);
+            Input.mousePosition = Point();
             Input.mouseButtonDown = 0;
             break;
         case "touch":
-            Input.touches = [new Touch { position = new Vector3(float.Parse(w[1]), float.Parse(w[2]), 0), phase = Enum.Parse<TouchPhase>(w[3]) }];
+            Input.touches = [new Touch { position = Point(), phase = Enum.Parse<TouchPhase>(w[3]) }];
             break;
         case "drop":
             // As Unity's physics would, as the object enters the water.
