@@ -7,7 +7,7 @@ using UnityEngine;
 public class NextLevelButton : MonoBehaviour
 {
     private string nextLvl;
-    public AdmobVNTIS_Interstitial x;
+    public AdmobVNTIS_Interstitial interstitial;
     public HudManagaer HUDMan;
     private RaycastHit hitInfo;
     private Ray ray;
@@ -17,7 +17,7 @@ public class NextLevelButton : MonoBehaviour
         // Builds the next scene name from the digits of the current one, e.g. "level_7" gives
         // "level_8".
         nextLvl = "level_" + (convertToInt(Application.loadedLevelName) + 1);
-        x = GameObject.Find("AdmobVNTISInterstitialObject").GetComponent("AdmobVNTIS_Interstitial") as AdmobVNTIS_Interstitial;
+        interstitial = GameObject.Find("AdmobVNTISInterstitialObject").GetComponent("AdmobVNTIS_Interstitial") as AdmobVNTIS_Interstitial;
     }
 
     public int convertToInt(string stringContainingNumber)
@@ -68,12 +68,12 @@ public class NextLevelButton : MonoBehaviour
                         if (convertToInt(Application.loadedLevelName) == 5 || convertToInt(Application.loadedLevelName) == 10 || convertToInt(Application.loadedLevelName) == 15 || convertToInt(Application.loadedLevelName) == 20 || convertToInt(Application.loadedLevelName) == 25 || convertToInt(Application.loadedLevelName) == 30)
                         {
                             Application.LoadLevel("WorldSelection");
-                            x.showInterstitialImmediately();
+                            interstitial.showInterstitialImmediately();
                         }
                         else
                         {
                             Application.LoadLevel(nextLvl);
-                            x.showInterstitialImmediately();
+                            interstitial.showInterstitialImmediately();
                         }
                         break;
                     case "chooseLevelBtn":
@@ -84,7 +84,7 @@ public class NextLevelButton : MonoBehaviour
                         if (convertToInt(Application.loadedLevelName) < 6)
                         {
                             Application.LoadLevel("level_Selection_ep1");
-                            x.showInterstitialImmediately();
+                            interstitial.showInterstitialImmediately();
                         }
                         else if (convertToInt(Application.loadedLevelName) >= 6 && convertToInt(Application.loadedLevelName) < 11)
                         {
